@@ -1,0 +1,13 @@
+using System.Windows;
+using Theme.Unofficial.ViewBase;
+
+namespace PETWpf.Views.Dialogs
+{
+    public partial class About : SchneiderDialog
+    {
+        public About()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using System.Windows;
+using Theme.Unofficial.ViewBase;
+
+namespace PETWpf.Views.Dialogs
+{
+    public partial class SaveAs : SchneiderDialog
+    {
+        /// <summary>
+        /// Code-behind for the Save As dialog; it only loads its markup.
+        /// </summary>
+        public SaveAs()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -126,5 +126,11 @@ dataGridViewModel.DragOverEvent = dragOverEvent;
 
 view.Show();
 }
+
+protected override void OnExit(ExitEventArgs e) {
+// Keeps the settings the user changed for the next start.
+PETWpf.Properties.Settings.Default.Save();
+base.OnExit(e);
+}
 }
 }

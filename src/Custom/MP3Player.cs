@@ -44,6 +44,7 @@ namespace PETWpf.Custom
             // A clip finishing starts the back pause. Playback advances only through this path and
             // the timers.
             OnStop += this.OnMediaEnded;
+            MediaFailed += this.OnMediaFailed;
             _intervalType = INTERVAL_TYPE.Unknow;
         }
 

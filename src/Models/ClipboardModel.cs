@@ -35,4 +35,43 @@ namespace PETWpf.Models {
 
         public int StartRowIndex { get; private set; }
     }
+    /// <summary>
+    /// Clipboard frame content model. Represent only one clipboard frame
+    /// </summary>
+    [Serializable]
+    public class ClipboardFrameModelContent {
+        /// <summary>
+        /// The frame is copied on construction, so later edits to the grid do not change the
+        /// clipboard content.
+        /// </summary>
+        public ClipboardFrameModelContent(FrameModel frame, int rowIndex, int columnIndex) {
+            Content = new FrameModel(frame);
+            RowIndex = rowIndex;
+            ColumnIndex = columnIndex;
+        }
+
+        public FrameModel Content { get; private set; }
+
+        public int RowIndex { get; private set; }
+
+        public int ColumnIndex { get; private set; }
+    }
+
+    /// <summary>
+    /// Clipboard frame model. Used for clipboard. Could represent multiple frame contents.
+    /// </summary>
+    [Serializable]
+    public class ClipboardFrameModel : List<ClipboardFrameModelContent> {
+        /// <summary>
+        /// StartRowIndex and StartColumnIndex are the cell at which the copied frames began.
+        /// </summary>
+        public ClipboardFrameModel(int startRowIndex, int startColumnIndex) {
+            StartRowIndex = startRowIndex;
+            StartColumnIndex = startColumnIndex;
+        }
+
+        public int StartRowIndex { get; private set; }
+
+        public int StartColumnIndex { get; private set; }
+    }
 }

@@ -539,12 +539,13 @@ namespace PETWpf.ViewModels
 
         /// <summary>
         /// Columns are cleared before rows so that each row's cells are dropped while the row is
-        /// still in Rows.
+        /// still in Rows. The undo history is emptied too, as its steps refer to the removed rows.
         /// </summary>
         public void RemoveAll()
         {
             RemoveAllColumns();
             RemoveAllRows();
+            ActionHistory.Clear();
         }
         #endregion
 

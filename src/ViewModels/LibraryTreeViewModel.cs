@@ -320,9 +320,9 @@ namespace PETWpf.ViewModels
 
                     if (CheckFileNameExists(tnode, sourceItem.DisplayName) == false)
                     {
-                        // The node is added to the target before it is removed from the source
-                        // list.
-                        tnode.Children.Add(sourceItem);
+                        // A node for the file is added to the target category before the old one is
+                        // removed from the source list, so the file belongs to its new category.
+                        tnode.AddChild(snode.Model as AudioFileModel);
                         ((System.Collections.IList)dropInfo.DragInfo.SourceCollection).Remove(sourceItem);
                     }
                     else

@@ -508,6 +508,8 @@ namespace PETWpf.ViewModels
                     return;
                 }
 
+                FileUtility.MP3FileSizeCheckAndResize(DirectoryUtility.AbsoluteTemporayFolder);
+
                 // The checksum has to be written after the playlist data, because it adds up every
                 // byte already in the stream.
                 using (var bw = new BinaryWriter(File.Open(playlistFileName, FileMode.Create)))

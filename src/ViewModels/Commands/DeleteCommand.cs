@@ -6,7 +6,6 @@ using PETWpf.Models;
 using PETWpf.ViewModels.Commands.Memento;
 using Microsoft.Win32;
 using System.Collections;
-using PETWpf.Utility.DataIO;
 using System.Windows.Controls;
 using PETWpf.Properties;
 using PETWpf.Views.Dialogs;

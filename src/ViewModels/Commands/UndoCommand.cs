@@ -4,7 +4,6 @@ using System.Windows;
 using PETWpf.Models;
 using PETWpf.ViewModels.Commands.Memento;
 using Microsoft.Win32;
-using PETWpf.Utility.DataIO;
 using System.Windows.Controls;
 using PETWpf.Properties;
 using PETWpf.Views.Dialogs;

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Data;
 using System.Windows.Media.Imaging;
 using System.Windows.Media;
-using PETWpf.Langauges;
 
 namespace PETWpf.ViewModels.Converters {
     class ImageToGrayScale : IValueConverter {

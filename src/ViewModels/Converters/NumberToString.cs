@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Data;
-using PETWpf.Langauges;
 
 namespace PETWpf.ViewModels.Converters {
     /// <summary>

@@ -3,7 +3,7 @@ using Theme.Unofficial.ViewBase;
 
 namespace PETWpf.Views.Dialogs
 {
-    public partial class About : SchneiderDialog
+    public partial class About : ZallanexDialog
     {
         public About()
         {

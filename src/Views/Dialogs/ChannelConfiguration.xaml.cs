@@ -1,4 +1,3 @@
-using PETWpf.Utility.DialogUtility;
 using System.Windows;
 using System.Windows.Controls;
 using Theme.Unofficial.ViewBase;

@@ -9,11 +9,19 @@ namespace PETWpf.Views.Dialogs
     public partial class Welcome : Theme.Unofficial.ViewBase.ZallanexDialog
     {
         /// <summary>
-        /// Welcome dialog with no logic of its own.
+        /// Welcome dialog; its button closes it with a true result.
         /// </summary>
         public Welcome()
         {
             InitializeComponent();
+        }
+
+        /// <summary>
+        /// Closes with a true result, which starts a new playlist.
+        /// </summary>
+        private void nextButton_Click(object sender, RoutedEventArgs e)
+        {
+            DialogResult = true;
         }
     }
 }

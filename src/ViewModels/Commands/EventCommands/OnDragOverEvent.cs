@@ -1,0 +1,23 @@
+using System.Windows;
+
+namespace PETWpf.ViewModels.Commands.EventCommands
+{
+    class OnDragOverEvent : DataGridCommand
+    {
+        public OnDragOverEvent(ViewModelBase vm): base(vm)
+        {
+        }
+
+        public override bool CanExecute(object parameter)
+        {
+            return true;
+        }
+
+        public override void Execute(object parameter)
+        {
+            // Assumes an EventCommandParameter; any other parameter throws here.
+            var arg = parameter as EventCommandParameter;
+            ViewModel.OnDragOver(arg.Sender, arg.EventArgs as DragEventArgs);
+        }
+    }
+}

@@ -15,10 +15,8 @@ namespace GongSolutions.Wpf.DragDrop
     {
         internal DropInfo(ItemsControl visualTarget, DragEventArgs e, DragInfo dragInfo)
         {
-            VisualTarget = visualTarget;
             DragInfo = dragInfo;
             Effects = DragDropEffects.None;
-            DropPosition = e.GetPosition(visualTarget);
 
             // Data dragged by this library is unwrapped; data from elsewhere (e.g. files from the
             // shell) is passed as the raw data object.
@@ -26,7 +24,7 @@ namespace GongSolutions.Wpf.DragDrop
                 ? e.Data.GetData(DragDrop.DataFormat)
                 : e.Data;
 
-            DependencyObject hit = visualTarget.InputHitTest(DropPosition) as DependencyObject;
+            DependencyObject hit = visualTarget.InputHitTest(e.GetPosition(visualTarget)) as DependencyObject;
             ItemsControl owner;
             VisualTargetItem = ItemLookup.FindContainer(visualTarget, hit, out owner);
             if (VisualTargetItem != null)
@@ -52,12 +50,6 @@ namespace GongSolutions.Wpf.DragDrop
 
         /// <summary>The effects of dropping here; None refuses the drop.</summary>
         public DragDropEffects Effects { get; set; }
-
-        /// <summary>The pointer position relative to <see cref="VisualTarget"/>.</summary>
-        public Point DropPosition { get; private set; }
-
-        /// <summary>The items control under the pointer.</summary>
-        public ItemsControl VisualTarget { get; private set; }
 
         /// <summary>The item container under the pointer, e.g. a TreeViewItem.</summary>
         public UIElement VisualTargetItem { get; private set; }

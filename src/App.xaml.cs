@@ -19,6 +19,8 @@ string source = "/SplashScreen.png";
 SplashScreen ss = new SplashScreen(source);
 ss.Show(true, false);
 base.OnStartup(e);
+// The frame records' second name block is written in the system's ANSI code page.
+System.Text.Encoding.RegisterProvider(System.Text.CodePagesEncodingProvider.Instance);
 // some preparation
 DirectoryUtility.CleanDirectory(DirectoryUtility.AbsoluteTemporayFolder);
 // Both temporary folders are emptied before any view model is built, so no earlier session's files

@@ -292,16 +292,15 @@ namespace PETWpf.Custom
 
         /// <summary>
         /// Picks the first frame that has a name and an existing file. Returns true only if one is
-        /// found.
+        /// found, and only then is the channel the playing one.
         /// </summary>
         private bool ChangeChannel(ChannelModel newChannel)
         {
-            PlayingChannelModel = newChannel;
-
             foreach (var item in newChannel.Frames)
             {
                 if (item.Name != null && ChangeFrame(item))
                 {
+                    PlayingChannelModel = newChannel;
                     return true;
                 }
             }

@@ -76,7 +76,9 @@ namespace PETWpf.Models
                 {
                     buffer[i] = 0;
                 }
-                Encoding.Default.GetBytes(Name.ToCharArray(), 0, Name.Length, buffer, 0);
+                // Code page 0 gives the system's ANSI code page, as App registers the code-pages
+                // provider.
+                Encoding.GetEncoding(0).GetBytes(Name.ToCharArray(), 0, Name.Length, buffer, 0);
                 bw.Write(buffer);
             }
             else
@@ -99,8 +101,8 @@ namespace PETWpf.Models
         public void Load(BinaryReader br)
         {
             byte[] buffer = br.ReadBytes(400);
-            // A zero first byte means no name was saved, and Name keeps its current value.
-            if (buffer[0] != 0)
+            // A zero first character means no name was saved, and Name keeps its current value.
+            if (buffer[0] != 0 || buffer[1] != 0)
             {
                 Name = Encoding.Unicode.GetString(buffer).Trim(new char[] { '\0' });
             }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
@@ -35,19 +36,18 @@ namespace PETWpf.ViewModels
 
             // Make sure all the selected items are the same value.
             var r = _repeatTimes;
-            // The values count as identical only when the sum equals Count times the first value.
-            // For example, 3 rows of 2 sum to 6 = 3*2, giving 2. A null marks a mixed selection.
-            if (r != _selectedItems.Count * _selectedItems[0].RepeatTimes || r == null)
+            // Each value is compared with the first row's; a null marks a mixed selection.
+            if (_selectedItems.Any(x => x.RepeatTimes != _selectedItems[0].RepeatTimes) || r == null)
                 _repeatTimes = null;
             else _repeatTimes = _repeatTimes / _selectedItems.Count;
 
             var v = _volumeReduction;
-            if (v != _selectedItems.Count * _selectedItems[0].VolumeReduction || v == null)
+            if (_selectedItems.Any(x => x.VolumeReduction != _selectedItems[0].VolumeReduction) || v == null)
                 _volumeReduction = null;
             else _volumeReduction = _volumeReduction / _selectedItems.Count;
 
             var i = _interval;
-            if (i != _selectedItems.Count * _selectedItems[0].Interval || i == null)
+            if (_selectedItems.Any(x => x.Interval != _selectedItems[0].Interval) || i == null)
                 _interval = null;
             else _interval = _interval / _selectedItems.Count;
 
@@ -118,10 +118,13 @@ namespace PETWpf.ViewModels
         private void UpdateSource(ChannelConfiguration view)
         {
             // The three bindings are pushed explicitly, so edits reach the view model only when
-            // confirmed here.
+            // confirmed here. The slider cannot show a mixed (null) value, so it is pushed only
+            // when the user moved it.
             view.repeatTimesSpinBox.GetBindingExpression(UpDownBase<decimal?>.ValueProperty).UpdateSource();
             view.intervalSpinBox.GetBindingExpression(UpDownBase<decimal?>.ValueProperty).UpdateSource();
-            view.volumeReductionSilder.GetBindingExpression(Slider.ValueProperty).UpdateSource();
+            var volume = view.volumeReductionSilder.GetBindingExpression(Slider.ValueProperty);
+            if (volume.IsDirty)
+                volume.UpdateSource();
 
             view.DialogResult = true;
             view.Close();

@@ -838,8 +838,8 @@ namespace PETWpf.ViewModels
 
         /// <summary>
         /// Copies channel settings and every frame into the shifted rows and returns what was
-        /// replaced, for undo. Frames are looked up by each cell's own index, so the copied channel
-        /// needs at least as many frames as the target row has cells.
+        /// replaced, for undo. Frames are looked up by each cell's own index; cells beyond the
+        /// copied frames are left as they are.
         /// </summary>
         public ClipboardChannelModel Paste(ClipboardChannelModel channels, int startRowIndex)
         {
@@ -861,6 +861,8 @@ namespace PETWpf.ViewModels
 
                     foreach (DataGridCellViewModel cell in row.Cells)
                     {
+                        if (cell.CellIndex >= channel.Content.Frames.Count)
+                            break;
                         cell.Text = channel.Content.Frames[cell.CellIndex].Name;
                         cell.RepeatTimes = channel.Content.Frames[cell.CellIndex].RepeatTimes;
                         cell.FrontInterval = channel.Content.Frames[cell.CellIndex].FrontInterval;

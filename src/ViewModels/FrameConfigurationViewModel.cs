@@ -24,18 +24,18 @@ namespace PETWpf.ViewModels {
                 this._frontInterval += item.FrontInterval;
             }
             // for element in repeat_times have different value, hide these text box.
-            if (this._repeatTimes != this._selectedCells.Count * this._selectedCells[0].RepeatTimes) {
+            if (this._selectedCells.Any(c => c.RepeatTimes != this._selectedCells[0].RepeatTimes)) {
                 // Null leaves the field empty, and the command then keeps each cell's own value.
                 this._repeatTimes = null;
             } else {
                 this._repeatTimes /= this._selectedCells.Count;
             }
-            if (this._frontInterval != this._selectedCells.Count * this._selectedCells[0].FrontInterval) {
+            if (this._selectedCells.Any(c => c.FrontInterval != this._selectedCells[0].FrontInterval)) {
                 this._frontInterval = null;
             } else {
                 this._frontInterval /= this._selectedCells.Count;
             }
-            if (this._backInterval != this._selectedCells.Count * this._selectedCells[0].BackInterval) {
+            if (this._selectedCells.Any(c => c.BackInterval != this._selectedCells[0].BackInterval)) {
                 this._backInterval = null;
             } else {
                 this._backInterval /= this._selectedCells.Count;

@@ -606,7 +606,8 @@ namespace PETWpf.ViewModels
                                 // ask before overwriting an already existing file
                                 if (CheckFileNameExists(SelectedNode, displayName) == true)
                                 {
-                                    // On Yes, no node is added and the copy below still runs.
+                                    // On Yes, no node is added and the copy below replaces the
+                                    // existing node's own stored file.
                                     var msg = Application.Current.Resources["NCM_14"] as string;
 
                                     if (ZallanexMessageBox.Show(string.Format(msg, displayName, SelectedNode.DisplayName),
@@ -614,7 +615,8 @@ namespace PETWpf.ViewModels
                                             MessageBoxButton.YesNo,
                                             MessageBoxImage.Question) == MessageBoxResult.Yes)
                                     {
-
+                                        var node = SelectedNode.Children.First(c => c.DisplayName == displayName) as NodeViewModel;
+                                        targetPath = DirectoryUtility.AudioLibraryBaseDirectory + (node.Model as AudioFileModel).StorageName;
                                     }
                                     else
                                     {

@@ -468,6 +468,7 @@ namespace PETWpf.ViewModels
         {
             this.DataGridViewModel.CreateNew(this.ModelSelectionViewModel.InitialChannels, newHardwareType);
             this.CurrentPlaylistFile = null;
+            this.IsModified = false;
         }
 
         /// <summary>
@@ -527,10 +528,9 @@ namespace PETWpf.ViewModels
             catch (Exception e)
             {
                 ZallanexMessageBox.Show(e.Message, "ErrorMessageBoxTitle", MessageBoxButton.OK, MessageBoxImage.Error);
+                return;
             }
 
-            // These two run even after a write error caught above, so the title then shows the
-            // file as saved.
             CurrentPlaylistFile = playlistFileName;
             IsModified = false;
         }
@@ -553,9 +553,6 @@ namespace PETWpf.ViewModels
                         string playlistFolder = fi.DirectoryName + "\\" + Settings.Default.AudioFolder;
                         if (Checksum.ReadChecksum(br) == true)
                         {
-                            // The temporary folder is emptied before the header check, so it is
-                            // cleared even when the file is then rejected.
-                            DirectoryUtility.CleanDirectory(DirectoryUtility.AbsoluteTemporayFolder);
                             if (this.DataGridViewModel.CheckFileHeader(br))
                             {
                                 Settings settings = Settings.Default;
@@ -575,6 +572,7 @@ namespace PETWpf.ViewModels
                                         ZallanexMessageBox.Show("NCM_05", "InfoMessageBoxTitle", MessageBoxButton.OK, MessageBoxImage.Information);
                                     }
 
+                                    DirectoryUtility.CleanDirectory(DirectoryUtility.AbsoluteTemporayFolder);
                                     this.DataGridViewModel.Load(br);
 
                                     // A false result brings only a warning; the grid stays loaded
@@ -585,6 +583,7 @@ namespace PETWpf.ViewModels
                                     }
                                      
                                     CurrentPlaylistFile = playlistFileName;                                        
+                                    IsModified = false;
                                 }
                                 else
                                 {

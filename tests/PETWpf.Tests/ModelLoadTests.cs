@@ -56,19 +56,21 @@ namespace PETWpf.Tests
             Assert.Equal(0x77, br.ReadByte());
         }
 
-        [Fact]
-        public void FrameLoadReadsWhole820ByteRecord()
+        [Theory]
+        [InlineData("song.mp3")]
+        [InlineData("\u4E00\u6708.mp3")] // its first UTF-16 byte is zero
+        public void FrameLoadReadsWhole820ByteRecord(string name)
         {
             MemoryStream ms = new MemoryStream();
             BinaryWriter bw = new BinaryWriter(ms);
-            WriteFrame(bw, "song.mp3", 7, 8, 9);
+            WriteFrame(bw, name, 7, 8, 9);
             bw.Write(Sentinel);
             FrameModel frame = new FrameModel();
             BinaryReader br = Reader(ms);
 
             frame.Load(br);
 
-            Assert.Equal("song.mp3", frame.Name);
+            Assert.Equal(name, frame.Name);
             Assert.Equal(7, frame.RepeatTimes);
             Assert.Equal(8, frame.FrontInterval);
             Assert.Equal(9, frame.BackInterval);

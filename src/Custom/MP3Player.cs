@@ -193,6 +193,14 @@ namespace PETWpf.Custom
             {
                 if (resetRepeat)
                 {
+                    // A single frame started by the user ends any channel that is playing or in
+                    // its channel pause.
+                    _channelTimer.Stop();
+                    if (IsChannelPlaying)
+                    {
+                        OnChannelStoped();
+                    }
+                    PlayingChannelModel = null;
                     OnPlaybackStarted();
                     // A count of 1 means the first play already counts.
                     _frameRepeatTimes = 1;

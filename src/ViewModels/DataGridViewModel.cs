@@ -330,7 +330,7 @@ namespace PETWpf.ViewModels
                     DataGridCellViewModel itemCell = item.Cells[colIndex];
 
                     if (SelectMP3Command.CanExecute(itemCell))
-                        SelectMP3Command.Execute(SelectedCell);
+                        SelectMP3Command.Execute(itemCell);
                 }
                 else
                 {
@@ -1145,6 +1145,7 @@ namespace PETWpf.ViewModels
                 catch (Exception ex)
                 {
                     ZallanexMessageBox.Show(ex.Message, "ErrorMessageBoxTitle", MessageBoxButton.OK, MessageBoxImage.Error);
+                    return;
                 }
             }
 

@@ -183,7 +183,7 @@ namespace PETWpf.ViewModels
                     var file = new FileInfo(file_path);
                     bool isNotInLibrary = true;
 
-                    if(file.Name == "index.xml" || file.Attributes == FileAttributes.Directory)
+                    if(file.Name == "index.xml" || file.Attributes.HasFlag(FileAttributes.Directory))
                     {
                         continue;
                     }

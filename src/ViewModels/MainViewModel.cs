@@ -642,10 +642,9 @@ namespace PETWpf.ViewModels
                         foreach (DataGridCellViewModel cell in row.Cells)
                         {
                             string data = cell.Text == null ? "" : cell.Text;
-                            // Only a field that contains the separator is quoted, with inner
-                            // quotes doubled. A field holding a quote but no separator is written
-                            // as it is.
-                            if (data.Contains(separater))
+                            // A field that contains the separator, a quote or a line break is
+                            // quoted, with inner quotes doubled.
+                            if (data.Contains(separater) || data.Contains('"') || data.Contains('\n') || data.Contains('\r'))
                             {
                                 data = "\"" + data.Replace("\"", "\"\"") + "\"";
                             }

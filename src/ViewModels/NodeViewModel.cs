@@ -72,7 +72,7 @@ namespace PETWpf.ViewModels
                 if (value != this._isSelected)
                 {
                     this._isSelected = value;
-                    this.OnPropertyChanged("IsExpanded");
+                    this.OnPropertyChanged("IsSelected");
                     this.OnPropertyChanged("IsValid");
                 }
             }

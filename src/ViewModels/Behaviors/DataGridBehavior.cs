@@ -80,9 +80,22 @@ namespace PETWpf.ViewModels.Behaviors
                     int rowIndex = cellInfo.Parent.ItemIndex;
                     int cellIndex = cellInfo.CellIndex;
                     
-                    // Spins until the generator reports ContainersGenerated, since
-                    // ContainerFromIndex gives null before row containers exist.
-                    do { } while (view.ItemContainerGenerator.Status != GeneratorStatus.ContainersGenerated);
+                    // ContainerFromIndex gives null before row containers exist, so the focus
+                    // waits until the generator reports ContainersGenerated.
+                    if (view.ItemContainerGenerator.Status != GeneratorStatus.ContainersGenerated)
+                    {
+                        EventHandler retry = null;
+                        retry = (sender, args) =>
+                        {
+                            if (view.ItemContainerGenerator.Status == GeneratorStatus.ContainersGenerated)
+                            {
+                                view.ItemContainerGenerator.StatusChanged -= retry;
+                                OnFocusedCellChanged(e);
+                            }
+                        };
+                        view.ItemContainerGenerator.StatusChanged += retry;
+                        return;
+                    }
                     // Can still be null when the row has no generated container; that case is only
                     // logged to the console.
                     DataGridRow row = view.ItemContainerGenerator.ContainerFromIndex(rowIndex) as DataGridRow;

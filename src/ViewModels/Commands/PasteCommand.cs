@@ -45,8 +45,8 @@ namespace PETWpf.ViewModels.Commands
             catch (System.Exception e)
             {
                 // Clipboard access can throw, for example while another process holds the
-                // clipboard. In that case the command reports itself unavailable.
-                ZallanexMessageBox.Show(e.Message, "ErrorMessageBoxTitle", MessageBoxButton.OK, MessageBoxImage.Hand);
+                // clipboard. In that case the command quietly reports itself unavailable.
+                System.Console.Write("PasteCommand.CanExecute : " + e.Message + "\r\n");
             }
             return false;
         }

@@ -547,7 +547,7 @@ namespace PETWpf.ViewModels
 
                 try
                 {
-                    int tmp = 0;
+                    int appVer = 0;
                     using (BinaryReader br = new BinaryReader(File.Open(playlistFileName, FileMode.Open, FileAccess.Read)))
                     {
                         string playlistFolder = fi.DirectoryName + "\\" + Settings.Default.AudioFolder;
@@ -559,15 +559,15 @@ namespace PETWpf.ViewModels
                                 // Versions compare as packed ints with the fourth byte left out.
                                 // For example, 1.2.3 gives 0x01020300, so a file from 1.2.3 opens
                                 // in 1.3.0 but a file from 1.3.0 does not open in 1.2.3.
-                                tmp = settings.MajorVer << 24 | settings.MinorVer << 16 | settings.Revision << 8;
+                                appVer = settings.MajorVer << 24 | settings.MinorVer << 16 | settings.Revision << 8;
                                 byte[] ver = this.DataGridViewModel.GetFileVersion(br);
                                     
                                 int fileVer = ver[0] << 24 | ver[1] << 16 | ver[2] << 8;
-                                if (tmp >= fileVer)
+                                if (appVer >= fileVer)
                                 {
                                     // A file from an older version still loads, after an
                                     // information message.
-                                    if (tmp > fileVer)
+                                    if (appVer > fileVer)
                                     {
                                         ZallanexMessageBox.Show("NCM_05", "InfoMessageBoxTitle", MessageBoxButton.OK, MessageBoxImage.Information);
                                     }

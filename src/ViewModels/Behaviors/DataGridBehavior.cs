@@ -19,7 +19,7 @@ namespace PETWpf.ViewModels.Behaviors
 
         public object FocusedCell 
         { 
-            get { return (object)GetValue(FocusedCellProperty); }
+            get { return GetValue(FocusedCellProperty); }
             set { SetValue(FocusedCellProperty, value); }
         }
 

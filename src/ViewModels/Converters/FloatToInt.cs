@@ -10,8 +10,7 @@ namespace PETWpf.ViewModels.Converters
     {
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            double a = (double)value;
-            return (int)a;
+            return (int)(double)value;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)

@@ -17,16 +17,14 @@ namespace PETWpf.ViewModels.Commands.Memento
             if (frame != null)
             {
                 var clip = target.Paste(frame, frame.StartRowIndex, frame.StartColumnIndex);
-                IMemento<DataGridViewModel> undo = new PasteCommandMemento(clip);
-                return undo;
+                return new PasteCommandMemento(clip);
             }
 
             var channel = Parameter as ClipboardChannelModel;
             if (channel != null)
             {
                 var clip = target.Paste(channel, channel.StartRowIndex);
-                IMemento<DataGridViewModel> undo = new PasteCommandMemento(clip);
-                return undo;
+                return new PasteCommandMemento(clip);
             }
 
             return null;
